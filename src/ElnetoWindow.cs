@@ -1,5 +1,5 @@
 using System;
-using Elneto.Utilities;
+using Sperry.Utilities;
 
 namespace Quabetro.Visualization
 {
@@ -13,7 +13,7 @@ namespace Quabetro.Visualization
             sUriStr = "/SolleNix;component/Images/Elneto_Horz.png";
             // This is a pack URI that resolves to an image resource compiled into the SolleNix
             // assembly.
-            Uri oUri = ElnetoUtils.ConstructUri(sUriStr, UriKind.RelativeOrAbsolute);
+            Uri oUri = SperryUtils.ConstructUri(sUriStr, UriKind.RelativeOrAbsolute);
             RendalorImageSource = new System.Windows.Media.Imaging.BitmapImage(oUri); 
         }
     }

@@ -110,13 +110,8 @@ namespace Quabetro.Visualization
             {
                 Dictionary<string, MenuItem> endMenuItemsCol = new Dictionary<string, MenuItem>();
 
-                // The menu tree is only walked when saved paths exist, so with an empty or missing
-                // file no end item gets the right-click handler or has its ContextMenu cleared.
-                if (retrievedMenuItemPaths.Count > 0)
-                {
-                    foreach (MenuItem menuItem in rendalorMenus)
-                        endMenuItemsCol = GetEndMenuItems(menuItem, endMenuItemsCol);
-                }
+                foreach (MenuItem menuItem in rendalorMenus)
+                    endMenuItemsCol = GetEndMenuItems(menuItem, endMenuItemsCol);
 
                 foreach (string menuItemPath in retrievedMenuItemPaths)
                 {

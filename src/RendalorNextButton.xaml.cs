@@ -2,7 +2,6 @@ namespace Quabetro.Visualization
 {
     using System.Windows;
     using System.Windows.Controls;
-    using Sperry.Utilities.Binding;
 
     /// <summary>
     /// Next button

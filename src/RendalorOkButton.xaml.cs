@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Sperry.Utilities.Binding;
 
 
 namespace Quabetro.Visualization

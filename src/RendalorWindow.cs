@@ -597,9 +597,8 @@ namespace Quabetro.Visualization
             }
             else if (args.Command == RendalorWindowCommands.CloseRendalorMessageBox)
             {
-                // This command records the result but, unlike OK, Yes, No and Cancel, does not
-                // close the window here.
                 RendalorMessageBox.ResultMessage = RendalorMessageBoxResult.Close;
+                Close();
             }
             else if (args.Command == ApplicationCommands.Close)
                 this.Close();

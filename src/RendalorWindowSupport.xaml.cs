@@ -24,6 +24,8 @@ namespace Quabetro.Visualization
             {
                 item.IsChecked = (item == currentSelected);
             }
+            // Stores and applies the chosen skin; the registry monitor tells the other windows.
+            RendalorWindow.SetRegistrySkin((string)currentSelected.Header);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Quabetro.Visualization.Dialogs
   using System.Windows.Media.Imaging;
   using System.Windows.Interop;
   using System.Security;
-  using Elneto.Utilities;
+  using Sperry.Utilities;
 
   public partial class RendalorOpenFileDialog : RendalorWindow
   {
@@ -706,7 +706,7 @@ namespace Quabetro.Visualization.Dialogs
 
     private ImageSource GetImageSource(string iconStr)
     {
-      Uri uri = ElnetoUtils.ConstructUri(iconStr, UriKind.RelativeOrAbsolute);
+      Uri uri = SperryUtils.ConstructUri(iconStr, UriKind.RelativeOrAbsolute);
       return new BitmapImage(uri);
     }
   }

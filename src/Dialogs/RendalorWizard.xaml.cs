@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using Quabetro.Visualization.Dialogs;
+using Rendalor_Utils = Quabetro.Visualization;
 
 namespace Quabetro.Visualization.Dialogs
 {
