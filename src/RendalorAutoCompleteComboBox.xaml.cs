@@ -92,13 +92,17 @@ namespace Quabetro.Visualization
 
         /// <summary>
         /// The template part is looked up on Loaded because it doesn't exist before the template is
-        /// applied.
+        /// applied. Loaded comes again after each unload, so the handler is removed before it is
+        /// added.
         /// </summary>
         void myCombo_Loaded(object sender, RoutedEventArgs e)
         {
             TextBox txt = (TextBox)this.GetTemplateChild("PART_EditableTextBox");
             if (txt != null)
+            {
+                txt.LostFocus -= textBox_LostFocus;
                 txt.LostFocus += textBox_LostFocus;
+            }
         }
     }        
 }

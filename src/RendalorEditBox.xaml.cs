@@ -87,7 +87,7 @@ namespace Quabetro.Visualization
         private int _caretIndex = 0;
         public int CaretIndex
         {
-            get { return _caretIndex; }
+            get { return _textBox.CaretIndex; }
             set
             {
                 _textBox.CaretIndex = value;
@@ -345,18 +345,17 @@ namespace Quabetro.Visualization
                     {
                         String text = ((TextBox)e.OriginalSource).Text;
                         // For Double and Single a character passes if it is a digit, a '.' or 'e'
-                        // not yet in the text (case-insensitive), or a sign not yet in the text.
-                        // Any input is rejected while the text ends in 'e' or 'E' or the caret is
-                        // at position 0.
+                        // not yet in the text (case-insensitive), or a sign that is not yet in the
+                        // text, follows an 'e' or 'E' at the end of the text, or goes at position 0.
                         e.Handled = !e.Text.All(cc => (char.IsNumber(cc) ||
                                                       ((cc == '.' ||
                                                         e.Text.Equals("e", StringComparison.CurrentCultureIgnoreCase)) &&
                                                        !text.ToUpper().Contains(cc.ToString().ToUpper()))
                                                       || ((cc == '+' || cc == '-') &&
-                                                          !text.Contains(cc))) ||
+                                                          (!text.Contains(cc) ||
                                                      !(text.IndexOf("e") != (text.Length - 1) &&
                                                        text.IndexOf("E") != (text.Length - 1)) ||
-                                                      ((TextBox)e.OriginalSource).CaretIndex == 0);
+                                                      ((TextBox)e.OriginalSource).CaretIndex == 0))));
                     }
                     else if (TypeName.Contains("UInt"))
                     {
@@ -571,20 +570,20 @@ namespace Quabetro.Visualization
                 if (mi != null)
                 {
                     object oValue = mi.Invoke(null, new object[] { currentText });
-                    // An empty bound is filled from the type's MinValue or MaxValue. The Min and
-                    // Max setters raise RangeValueUpdated, which re-enters this method before it
-                    // continues.
+                    // An empty bound is filled from the type's MinValue or MaxValue, written in the
+                    // current culture that ChangeType parses with. The Min and Max setters raise
+                    // RangeValueUpdated, which re-enters this method before it continues.
                     if (Min == "")
                     {
                         if(TypeName == "System.Double")
-                            Min = (Double.MinValue).ToString("R", new CultureInfo("en-US", true));
+                            Min = (Double.MinValue).ToString("R", CultureInfo.CurrentCulture);
                         else
                             Min = GetMinMaxValue("MinValue");
                     }
                     if (Max == "")
                     {
                         if (TypeName == "System.Double")
-                            Max = (Double.MaxValue).ToString("R", new CultureInfo("en-US", true));
+                            Max = (Double.MaxValue).ToString("R", CultureInfo.CurrentCulture);
                         else
                             Max = GetMinMaxValue("MaxValue");
                     }
@@ -768,8 +767,8 @@ namespace Quabetro.Visualization
             return  Validate(_textBox.Text);
         }
         /// <summary>
-        /// The format map has no REGULAR entry, so indexing with REGULAR throws; null text counts
-        /// as invalid.
+        /// REGULAR, and formats missing from the map, accept every character; null text counts as
+        /// invalid.
         /// </summary>
         public bool Validate(string textToValidate)
         {
@@ -780,8 +779,8 @@ namespace Quabetro.Visualization
 
             foreach (char c in textToValidate)
             {
-                if (!m_formatCheckingMap[
-                    (FORMATS)FormatForValidationOfTextBoxExEnabled](c))
+                if (m_formatCheckingMap.ContainsKey((FORMATS)FormatForValidationOfTextBoxExEnabled) &&
+                    !m_formatCheckingMap[(FORMATS)FormatForValidationOfTextBoxExEnabled](c))
                 {
                     return false;
                 }   

@@ -259,7 +259,7 @@ namespace Quabetro.Visualization
                     tbIP2.Text ,
                     tbIP3.Text ,
                     tbIP4.Text };
-                SetIPAddress(string.Join(".", IPItem));
+                IsValidIPAddress = SetIPAddress(string.Join(".", IPItem));
             }
         }
 

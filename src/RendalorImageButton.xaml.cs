@@ -59,13 +59,15 @@ namespace Quabetro.Visualization
 
         /// <summary>
         /// Coerces a string into a BitmapImage built from its URI, or an Image element into its
-        /// Source; any other value, including null or an Image with no Source, coerces to null.
+        /// Source, and keeps an ImageSource as it is; any other value, including null or an Image
+        /// with no Source, coerces to null.
         /// </summary>
         private static object ImageSourceCoerceCallback(DependencyObject obj, object o)
         {
             ImageSource imageSource = null;
             if (o is string) imageSource = new BitmapImage(SperryUtils.ConstructUri(o.ToString(), UriKind.RelativeOrAbsolute));
             else if (o is System.Windows.Controls.Image && ((System.Windows.Controls.Image)o).Source != null) imageSource = ((System.Windows.Controls.Image)o).Source;
+            else if (o is ImageSource) imageSource = (ImageSource)o;
 
             return imageSource;
         }

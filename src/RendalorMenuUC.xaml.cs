@@ -110,7 +110,7 @@ namespace Quabetro.Visualization
             {
                 Dictionary<string, MenuItem> endMenuItemsCol = new Dictionary<string, MenuItem>();
 
-                foreach (MenuItem menuItem in rendalorMenus)
+                foreach (MenuItem menuItem in rendalorMenus.OfType<MenuItem>())
                     endMenuItemsCol = GetEndMenuItems(menuItem, endMenuItemsCol);
 
                 foreach (string menuItemPath in retrievedMenuItemPaths)
@@ -146,7 +146,8 @@ namespace Quabetro.Visualization
         /// <summary>
         /// Collects leaf items into the dictionary keyed by their "|"-joined header path, e.g.
         /// "File|Export|PDF". Returns a leaf's header to its caller and null for a branch.
-        /// Duplicate paths make Add throw; headers must be strings.
+        /// Separators and other items that are not MenuItems are skipped. Duplicate paths make Add
+        /// throw; headers must be strings.
         /// </summary>
         private string GetEndMenuItemRecursive(MenuItem menuItem, Dictionary<string, MenuItem> endMenuItemsCol, string path)
         {
@@ -158,6 +159,8 @@ namespace Quabetro.Visualization
             {
                 for (int i = 0; i < menuItem.Items.Count; i++)
                 {
+                    if (!(menuItem.Items[i] is MenuItem))
+                        continue;
                     string previousPath = path;
                     // The path is extended per child and restored afterwards, so siblings share
                     // the same prefix.

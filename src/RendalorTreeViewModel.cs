@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
@@ -224,10 +225,9 @@ namespace Quabetro.Visualization
 
 			if (updateParent && _parent != null)
 			{
-				// The parent takes this node's exact value, not a mix of its children, and its
-				// other children are left alone. Unchecking one leaf therefore unchecks every
-				// ancestor.
-				_parent.SetIsChecked(_isChecked, false, true);
+				// The parent takes this node's value when all its children share it, and is
+				// indeterminate (null) otherwise; its other children are left alone.
+				_parent.SetIsChecked(_parent.Children.All(c => c._isChecked == _isChecked) ? _isChecked : null, false, true);
 			}
 
 			// Raised only after children and ancestors are updated, so listeners see the finished

@@ -206,9 +206,9 @@ namespace Quabetro.Visualization
         /// </summary>
         private void Button_MaxClick(object sender, RoutedEventArgs e)
         {
-            if (!_enlarged)
+            if (_enlarged)
             {
-                _enlarged = true;
+                _enlarged = false;
                 _header.MouseLeftButtonDown += Header_MouseLeftButtonDown;
                 ResizeMode = System.Windows.ResizeMode.CanResizeWithGrip;
                 // Restores the bounds saved by the previous click.
@@ -221,7 +221,7 @@ namespace Quabetro.Visualization
             }
             else
             {
-                _enlarged = false;
+                _enlarged = true;
 
                 _header.MouseLeftButtonDown -= Header_MouseLeftButtonDown;
 

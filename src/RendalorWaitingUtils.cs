@@ -21,12 +21,13 @@ namespace Quabetro.Visualization
         public static void UpdateDisplayMessage(string message)
         {
             // The dialog lives on its own STA thread, so the message is set through its
-            // Dispatcher.
-            if (_callBackWaitingUI != null)
+            // Dispatcher. The dialog is read once, since CloseWaitingUI may clear the field.
+            RendalorWaiting waitingUI = _callBackWaitingUI;
+            if (waitingUI != null)
             {
-                lock (_callBackWaitingUI)
+                lock (waitingUI)
                 {
-                    _callBackWaitingUI.Dispatcher.Invoke((ThreadStart)(() => { _callBackWaitingUI.Message = message; }));
+                    waitingUI.Dispatcher.Invoke((ThreadStart)(() => { waitingUI.Message = message; }));
                 }
             }
         }
@@ -70,15 +71,24 @@ namespace Quabetro.Visualization
                 owner.IsEnabled = false;
             }
             // Blocks until backgroundThread has returned, then re-enables the owner and closes the
-            // dialog.
-            Thread windowDis = ShowWaitingDialog(x, y, message, backgroundThread);
-            if (owner != null)
-                owner.IsEnabled = true;
-            // disapear the window.
-            if (_callBackWaitingUI != null)
-                _callBackWaitingUI.Dispatcher.Invoke(
-                    (ThreadStart)(() => { _callBackWaitingUI.Close(); }));
-            windowDis.Abort();
+            // dialog, also when backgroundThread throws.
+            Thread windowDis = null;
+            try
+            {
+                windowDis = ShowWaitingDialog(x, y, message, backgroundThread);
+            }
+            finally
+            {
+                if (owner != null)
+                    owner.IsEnabled = true;
+                // disapear the window.
+                if (_callBackWaitingUI != null)
+                    _callBackWaitingUI.Dispatcher.Invoke(
+                        (ThreadStart)(() => { _callBackWaitingUI.Close(); }));
+                // Cleared so later UpdateDisplayMessage calls do nothing.
+                _callBackWaitingUI = null;
+                windowDis?.Abort();
+            }
         }
 
         private static Thread ShowWaitingDialog(double left, double top, string message, ThreadStart backgroundThread)

@@ -237,9 +237,9 @@ namespace Quabetro.Visualization
             if (RegistryMonitor.Thread == null)
             {
                 RegistryKey keyToMonitor;
-                // This needs write access to the machine hive. If the key is missing, no monitor
+                // Read access is enough to watch the key. If the key is missing, no monitor
                 // starts and skin changes made by other processes go unnoticed.
-                keyToMonitor = Registry.LocalMachine.OpenSubKey(SKIN_REGISTRY_PATH, true);
+                keyToMonitor = Registry.LocalMachine.OpenSubKey(SKIN_REGISTRY_PATH);
                 if (keyToMonitor != null)
                 {
                     RegistryMonitor monitor = new RegistryMonitor(keyToMonitor);
@@ -627,8 +627,9 @@ namespace Quabetro.Visualization
         /// <returns></returns>
         public static string GetRegistrySkin()
         {
-            // The skin defaults to Midnight when no valid value is found.
-            RegistryKey currentKey = Registry.LocalMachine.OpenSubKey(SKIN_REGISTRY_PATH, true);
+            // The skin defaults to Midnight when no valid value is found. The key is opened for
+            // writing only when its value has to be repaired.
+            RegistryKey currentKey = Registry.LocalMachine.OpenSubKey(SKIN_REGISTRY_PATH);
 
             string skinvalue = SkinNames.Midnight;
 
@@ -639,6 +640,8 @@ namespace Quabetro.Visualization
                 var regvalue = currentKey.GetValue(SKIN_REGISTRY_KEY, "");
                 if (!regvalue.Equals(SkinNames.Sunshine) && !regvalue.Equals(SkinNames.Midnight))
                 {
+                    currentKey.Close();
+                    currentKey = Registry.LocalMachine.OpenSubKey(SKIN_REGISTRY_PATH, true);
                     currentKey.SetValue(SKIN_REGISTRY_KEY, skinvalue);
                 }
 
@@ -651,7 +654,7 @@ namespace Quabetro.Visualization
                 currentKey.Close();
             }
 
-            else Registry.LocalMachine.CreateSubKey(SKIN_REGISTRY_PATH + "\\" + SKIN_REGISTRY_KEY);
+            else using (RegistryKey newKey = Registry.LocalMachine.CreateSubKey(SKIN_REGISTRY_PATH)) newKey.SetValue(SKIN_REGISTRY_KEY, skinvalue);
 
             return skinvalue;
 
@@ -767,7 +770,7 @@ namespace Quabetro.Visualization
         /// Left and top edges move the window origin and shrink the size by the same delta. Right
         /// and bottom edges set the size from the pointer. For example, with a left offset of 3 and
         /// the pointer now at X 13, Left grows by 10 and Width shrinks by 10. With a right offset
-        /// of 5 and the pointer at X 545, Width becomes 540.
+        /// of 5 and the pointer at X 545, Width becomes 550.
         /// </summary>
         private void PerformResize(Point ptMousePosition, Path borderSegment)
         {
@@ -809,10 +812,10 @@ namespace Quabetro.Visualization
             {
                 // The size is set directly from the pointer position, so dragging left past the
                 // window's origin gives 0 rather than a negative width.
-                if ((ptMousePosition.X - _ptCursorOffset.X) <= 0)
+                if ((ptMousePosition.X + _ptCursorOffset.X) <= 0)
                     Width = 0;
                 else
-                    Width = ptMousePosition.X - _ptCursorOffset.X;
+                    Width = ptMousePosition.X + _ptCursorOffset.X;
 
                 Top += ptMousePosition.Y - _ptCursorOffset.Y;
                 if (Height <= (ptMousePosition.Y - _ptCursorOffset.Y))
@@ -822,29 +825,29 @@ namespace Quabetro.Visualization
             }
             else if (borderSegment == _sizingBorderRight)
             {
-                if ((ptMousePosition.X - _ptCursorOffset.X) <= 0)
+                if ((ptMousePosition.X + _ptCursorOffset.X) <= 0)
                     Width = 0;
                 else
-                    Width = ptMousePosition.X - _ptCursorOffset.X;
+                    Width = ptMousePosition.X + _ptCursorOffset.X;
             }
             else if (borderSegment == _sizingBorderBottomRight)
             {
-                if ((ptMousePosition.X - _ptCursorOffset.X) <= 0)
+                if ((ptMousePosition.X + _ptCursorOffset.X) <= 0)
                     Width = 0;
                 else
-                    Width = ptMousePosition.X - _ptCursorOffset.X;
+                    Width = ptMousePosition.X + _ptCursorOffset.X;
 
-                if ((ptMousePosition.Y - _ptCursorOffset.Y) <= 0)
+                if ((ptMousePosition.Y + _ptCursorOffset.Y) <= 0)
                     Height = 0;
                 else
-                    Height = (ptMousePosition.Y - _ptCursorOffset.Y);
+                    Height = (ptMousePosition.Y + _ptCursorOffset.Y);
             }
             else if (borderSegment == _sizingBorderBottom)
             {
-                if ((ptMousePosition.Y - _ptCursorOffset.Y) <= 0)
+                if ((ptMousePosition.Y + _ptCursorOffset.Y) <= 0)
                     Height = 0;
                 else
-                    Height = (ptMousePosition.Y - _ptCursorOffset.Y);
+                    Height = (ptMousePosition.Y + _ptCursorOffset.Y);
             }
             else if (borderSegment == _sizingBorderBottomLeft)
             {
@@ -854,10 +857,10 @@ namespace Quabetro.Visualization
                 else
                     Width -= (ptMousePosition.X - _ptCursorOffset.X);
 
-                if ((ptMousePosition.Y - _ptCursorOffset.Y) <= 0)
+                if ((ptMousePosition.Y + _ptCursorOffset.Y) <= 0)
                     Height = 0;
                 else
-                    Height = (ptMousePosition.Y - _ptCursorOffset.Y);
+                    Height = (ptMousePosition.Y + _ptCursorOffset.Y);
             }
         }
 
@@ -884,6 +887,8 @@ namespace Quabetro.Visualization
                     // Adjusts the maximized position and size to the current monitor's work area
                     // before the window is maximized.
                     WmGetMinMaxInfo(hwnd, lParam);
+                    break;
+                case 0x0046:
                     WINDOWPOS pos = (WINDOWPOS)Marshal.PtrToStructure(lParam, typeof(WINDOWPOS));
                     // Requests that do not change the size, or come from a handle without a Window
                     // root, are left untouched.

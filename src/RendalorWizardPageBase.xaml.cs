@@ -20,6 +20,7 @@ namespace Quabetro.Visualization
 
         public RendalorWizardPageBase()
         {
+            UserUpdated += RendalorWizardPageBase_ValidationUpdated;
         }
 
         public string PageTitle

@@ -302,14 +302,14 @@ namespace Quabetro.Visualization.Dialogs
 
     /// <summary>
     /// Strips trailing path segments until an existing folder remains, e.g. "C:\a\missing\x"
-    /// becomes "C:\a". This writes the shortened path back into InitialDirectory. If no backslash
-    /// is left, a non-existent result is returned.
+    /// becomes "C:\a". This writes the shortened path back into InitialDirectory. If only the
+    /// root is left, a non-existent result is returned.
     /// </summary>
     private DirectoryInfo GetInitialDirectoryInfo()
     {
       DirectoryInfo tempDirInfo = new DirectoryInfo(this.InitialDirectory);
 
-      while (!tempDirInfo.Exists && tempDirInfo.FullName.Contains(@"\"))
+      while (!tempDirInfo.Exists && tempDirInfo.Parent != null)
       {
         this.InitialDirectory = tempDirInfo.FullName.Substring(0, tempDirInfo.FullName.LastIndexOf(@"\"));
         tempDirInfo = new DirectoryInfo(this.InitialDirectory);

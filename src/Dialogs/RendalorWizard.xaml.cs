@@ -186,12 +186,15 @@ namespace Quabetro.Visualization.Dialogs
                         // The host callback gets the page being left, before the grid is cleared
                         // and the page changes.
                         rendalorNextButtonClicked(_currentPage);
-                        grid.Children.Clear();
                         if (_currentPage.Next != null)
                         {
+                            grid.Children.Clear();
                             // The back link is set here, so Previous can return along the path
-                            // actually taken.
+                            // actually taken. The page left stops driving the buttons.
                             _currentPage.Next.Previous = _currentPage;
+                            _currentPage.FinishUpdated -= SetEnableFinishButton;
+                            _currentPage.EnableCancelUpdated -= SetEnableCancel;
+                            _currentPage.EnableNextUpdated -= SetEnableNext;
                             _currentPage = _currentPage.Next;
                             PageTitle = _currentPage.PageTitle;
                             _currentPage.FinishUpdated += SetEnableFinishButton;
@@ -223,11 +226,14 @@ namespace Quabetro.Visualization.Dialogs
             Rendalor_Utils.RendalorWaitingUtils.ShowWaitingDialog("Loading Previous Page", _owner,
                 new System.Threading.ThreadStart(() =>
                 {
-                    // The grid is cleared before the Previous check.
-                    grid.Children.Clear();
-                    // On the first page nothing is added back.
+                    // On the first page the current page stays shown.
                     if (_currentPage.Previous != null)
                     {
+                        grid.Children.Clear();
+                        // The page left stops driving the buttons.
+                        _currentPage.FinishUpdated -= SetEnableFinishButton;
+                        _currentPage.EnableCancelUpdated -= SetEnableCancel;
+                        _currentPage.EnableNextUpdated -= SetEnableNext;
                         _currentPage = _currentPage.Previous;
                         PageTitle = _currentPage.PageTitle;
                         _currentPage.FinishUpdated += SetEnableFinishButton;
