@@ -84,7 +84,6 @@ namespace Quabetro.Visualization
             }
         }
 
-        private int _caretIndex = 0;
         public int CaretIndex
         {
             get { return _textBox.CaretIndex; }
