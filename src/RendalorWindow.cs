@@ -92,7 +92,7 @@ namespace Quabetro.Visualization
         /// <summary>
         /// skin registry path
         /// </summary>
-        private static string SKIN_REGISTRY_PATH => SperryUtils.ProductRegistryBasePath + "\\" + "SolleNixSkin";
+        private static string SKIN_REGISTRY_PATH => SperryUtils.ProductRegistryBasePath + "\\" + SKIN_REGISTRY_KEY;
         #endregion
 
         #region Events
@@ -314,8 +314,7 @@ namespace Quabetro.Visualization
                         // the skin can be merged beneath it without touching the shared theme
                         // instance.
                         string genericSource = mergedGeneric.MergedDictionaries[i].Source.ToString();
-                        ResourceDictionary newControlStyle = new ResourceDictionary();
-                        newControlStyle = Application.LoadComponent(SperryUtils.ConstructUri(genericSource, UriKind.Relative)) as ResourceDictionary;
+                        ResourceDictionary newControlStyle = Application.LoadComponent(SperryUtils.ConstructUri(genericSource, UriKind.Relative)) as ResourceDictionary;
                         // Merging the skin inside each style dictionary lets that dictionary's
                         // resource references resolve against the skin's colours.
                         newControlStyle.MergedDictionaries.Add(skin);
@@ -918,7 +917,7 @@ namespace Quabetro.Visualization
                     handled = true;
                     break;
             }
-            return (IntPtr)0;
+            return IntPtr.Zero;
         }
 
         /// <summary>
