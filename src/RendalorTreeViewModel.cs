@@ -150,10 +150,8 @@ namespace Quabetro.Visualization
 			get { return _isExpanded; }
 			set
 			{
-				bool? expand = value;
-				// HasValue is compared too, so a change between null and false still counts and
-				// notifies.
-				if (_isExpanded.GetValueOrDefault() != expand.GetValueOrDefault() || _isExpanded.HasValue != expand.HasValue)
+				// A change between null and false still counts and notifies.
+				if (value != _isExpanded)
 				{
 					_isExpanded = value;
 					NotifyPropertyChanged("IsExpanded");
@@ -210,11 +208,9 @@ namespace Quabetro.Visualization
 
 		public void SetIsChecked(bool? value, bool updateChildren, bool updateParent)
 		{
-			bool? isChecked = value;
-			bool? _checked = _isChecked;
 			// Returning on an unchanged value is what stops the recursion across children and
 			// parents.
-			if (isChecked.GetValueOrDefault() == _checked.GetValueOrDefault() && isChecked.HasValue == _checked.HasValue)
+			if (value == _isChecked)
 				return;
 
 			_isChecked = value;
