@@ -17,7 +17,7 @@ namespace Quabetro.Visualization
     /// </summary>
     public partial class RendalorMenuUC : UserControl
     {
-        #region HelMenu Dependency property
+        #region Dependency property
 
         public static readonly DependencyProperty ToolBarVisibilityProperty = DependencyProperty.Register("ToolBarVisibility",
             typeof(System.Windows.Visibility), typeof(RendalorMenuUC),
@@ -28,7 +28,7 @@ namespace Quabetro.Visualization
         #region Private members
 
         private Dictionary<string, MenuItem> _menuItemOnToolBarCol = new Dictionary<string, MenuItem>();
-        private Button _butonOnToolBar = new Button();
+        private Button _buttonOnToolBar = new Button();
         private MenuItem _menuItemAddToToolBar = new MenuItem();
         private bool _showAddingMenuItemToToolBarContextMenu = true;
         private string _configfilePath = "";
@@ -115,7 +115,7 @@ namespace Quabetro.Visualization
 
                 foreach (string menuItemPath in retrievedMenuItemPaths)
                 {
-                    MenuItem menuitem = new MenuItem();
+                    MenuItem menuitem;
                     if (endMenuItemsCol.TryGetValue(menuItemPath, out menuitem))
                         AddItemToNewToolBar(menuitem);
                 }
@@ -281,13 +281,13 @@ namespace Quabetro.Visualization
             Button bu = (Button)sender;
             cmContext.PlacementTarget = bu;
             cmContext.IsOpen = true;
-            _butonOnToolBar = bu;
+            _buttonOnToolBar = bu;
         }
 
         private void RemoveItemOnToolBarClick_Click(object sender, RoutedEventArgs e)
         {
-            this.ToolBarItems.Remove(_butonOnToolBar);
-            _menuItemOnToolBarCol.Remove(_butonOnToolBar.Tag.ToString());
+            this.ToolBarItems.Remove(_buttonOnToolBar);
+            _menuItemOnToolBarCol.Remove(_buttonOnToolBar.Tag.ToString());
             SerializePathsOfMenuItemOnToolBar();
             if (_menuItemOnToolBarCol.Count == 0)
                 this.ToolBarVisibility = Visibility.Collapsed;
@@ -306,19 +306,18 @@ namespace Quabetro.Visualization
             // serialize menuItemPaths according to the file store path provided by the user
             if (File.Exists(ConfigFilePath))
             {
-                ObjectToSerialize ObjectToSerializer = new ObjectToSerialize();
-                ObjectToSerializer.Paths = _menuItemOnToolBarCol.Keys.ToList<string>();
+                ObjectToSerialize objectToSerialize = new ObjectToSerialize();
+                objectToSerialize.Paths = _menuItemOnToolBarCol.Keys.ToList<string>();
 
                 Serializer ser = new Serializer();
-                ser.SerializeObject(ConfigFilePath, ObjectToSerializer);
+                ser.SerializeObject(ConfigFilePath, objectToSerialize);
             }
         }
 
         private List<string> DeSerializePathsOfMenuItemOnToolBar()
         {
-            ObjectToSerialize retrievedPaths = new ObjectToSerialize();
             Serializer ser = new Serializer();
-            retrievedPaths = ser.DeSerializeObject(ConfigFilePath);
+            ObjectToSerialize retrievedPaths = ser.DeSerializeObject(ConfigFilePath);
             return retrievedPaths.Paths;
         }
 
