@@ -108,11 +108,11 @@ namespace Quabetro.Visualization
             }
             else
             {
-                bool _isValidAddress = true;
+                bool isValidAddress = true;
                 for (int i = 0; i < IPLength; i++)
                 {
                     int num = 0;
-                    if (!(_isValidAddress = CheckValidAddress(IP[i], out num)))
+                    if (!(isValidAddress = CheckValidAddress(IP[i], out num)))
                         break;
                 }
                 // While the user is typing, the boxes are the source of the text, so writing them
@@ -127,9 +127,9 @@ namespace Quabetro.Visualization
 
                 // All four boxes empty counts as valid, so a blank control shows no error.
                 if (tbIP1.Text == "" && tbIP2.Text == "" && tbIP3.Text == "" && tbIP4.Text == "")
-                    _isValidAddress = true;
+                    isValidAddress = true;
 
-                if (_isValidAddress)
+                if (isValidAddress)
                     _errorImage.Visibility = Visibility.Hidden;
                 else
                 {
@@ -139,7 +139,7 @@ namespace Quabetro.Visualization
                 // Clears the typing flag so the next outside assignment to IPAddress refreshes the
                 // boxes again.
                 _isKeyDown = false;
-                return _isValidAddress;
+                return isValidAddress;
             }
         }
 

@@ -49,9 +49,9 @@ namespace Quabetro.Visualization
         private Visibility _yesNoVisibility;
 
         /// <summary>
-        /// The o k visibility
+        /// The OK visibility
         /// </summary>
-        private Visibility _oKVisibility;
+        private Visibility _okVisibility;
 
         /// <summary>
         /// The cancel visibility
@@ -59,9 +59,9 @@ namespace Quabetro.Visualization
         private Visibility _cancelVisibility;
 
         /// <summary>
-        /// The closel visibility
+        /// The close visibility
         /// </summary>
-        private Visibility _closelVisibility;
+        private Visibility _closeVisibility;
 
         /// <summary>
         /// The height
@@ -198,17 +198,17 @@ namespace Quabetro.Visualization
         }
 
         /// <summary>
-        /// Gets or sets the o k visibility.
+        /// Gets or sets the OK visibility.
         /// </summary>
-        /// <value>The o k visibility.</value>
+        /// <value>The OK visibility.</value>
         public Visibility OkVisibility
         {
-            get { return this._oKVisibility; }
+            get { return this._okVisibility; }
             set
             {
-                if (this._oKVisibility != value)
+                if (this._okVisibility != value)
                 {
-                    this._oKVisibility = value;
+                    this._okVisibility = value;
                     this.OnPropertyChanged("OkVisibility");
                 }
             }
@@ -237,12 +237,12 @@ namespace Quabetro.Visualization
         /// <value>The close visibility.</value>
         public Visibility CloseVisibility
         {
-            get { return this._closelVisibility; }
+            get { return this._closeVisibility; }
             set
             {
-                if (this._closelVisibility != value)
+                if (this._closeVisibility != value)
                 {
-                    this._closelVisibility = value;
+                    this._closeVisibility = value;
                     this.OnPropertyChanged("CloseVisibility");
                 }
             }
