@@ -658,10 +658,9 @@ namespace Quabetro.Visualization
         private MethodInfo GetMethodInfoForValidTypeName()
         {
             Type valueType = System.Type.GetType(TypeName);
-            MethodInfo mi = null;
             try
             {
-                return mi = this.GetType().GetMethod("ChangeType").MakeGenericMethod(new[] { valueType });
+                return this.GetType().GetMethod("ChangeType").MakeGenericMethod(new[] { valueType });
             }
             catch
             {
