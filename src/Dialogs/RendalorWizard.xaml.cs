@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using Quabetro.Visualization.Dialogs;
-using Rendalor_Utils = Quabetro.Visualization;
 
 namespace Quabetro.Visualization.Dialogs
 {
@@ -144,7 +143,7 @@ namespace Quabetro.Visualization.Dialogs
             // Stored so later waiting dialogs share this owner. Load must run first, because the
             // navigation and finish handlers use the owner and the current page it sets.
             _owner = owner;
-            Rendalor_Utils.RendalorWaitingUtils.ShowWaitingDialog("Loading...", owner, new System.Threading.ThreadStart(() =>
+            RendalorWaitingUtils.ShowWaitingDialog("Loading...", owner, new System.Threading.ThreadStart(() =>
             {
                 // The title is set before the page becomes current, so title handlers still see
                 // the old _currentPage.
@@ -174,13 +173,13 @@ namespace Quabetro.Visualization.Dialogs
         public void GetRendalorNextPage(Action<RendalorWizardPageBase> rendalorNextButtonClicked)
         {
             // validate
-            Rendalor_Utils.RendalorWaitingUtils.ShowWaitingDialog("Validating current Page", _owner,
+            RendalorWaitingUtils.ShowWaitingDialog("Validating current Page", _owner,
                 new System.Threading.ThreadStart(() => { _currentPage.IsValid = _currentPage.ValidateForNextPage(); }));
 
             // The next page is loaded only when the validation just run accepted the current page.
             if (_currentPage.IsValid)
             {
-                Rendalor_Utils.RendalorWaitingUtils.ShowWaitingDialog("Loading Next Page", _owner,
+                RendalorWaitingUtils.ShowWaitingDialog("Loading Next Page", _owner,
                     new System.Threading.ThreadStart(() =>
                     {
                         // The host callback gets the page being left, before the grid is cleared
@@ -223,7 +222,7 @@ namespace Quabetro.Visualization.Dialogs
 
         private void RendalorPreviousButton_Click(object sender, EventArgs e)
         {
-            Rendalor_Utils.RendalorWaitingUtils.ShowWaitingDialog("Loading Previous Page", _owner,
+            RendalorWaitingUtils.ShowWaitingDialog("Loading Previous Page", _owner,
                 new System.Threading.ThreadStart(() =>
                 {
                     // On the first page the current page stays shown.
@@ -252,7 +251,7 @@ namespace Quabetro.Visualization.Dialogs
 
         private void RendalorFinishButton_Click(object sender, EventArgs e)
         {
-            Rendalor_Utils.RendalorWaitingUtils.ShowWaitingDialog("Finishing Wizard", _owner,
+            RendalorWaitingUtils.ShowWaitingDialog("Finishing Wizard", _owner,
                 new System.Threading.ThreadStart(() =>
                 {
                     // Finish runs the same validation as Next. FinishButtonClickUpdated is raised
